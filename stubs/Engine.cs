@@ -25,12 +25,6 @@ namespace UnityEngine
 		}
 
 		//----------------------------------------------------------------------------
-		public static void Destroy( Object _object )
-		{
-			Destroy( _object, 0 );
-		}
-
-		//----------------------------------------------------------------------------
 		public static void Destroy( Object _object, float _delay )
 		{
 			Engine.s_doomed[ _object ] = Time.time + _delay;

@@ -50,6 +50,7 @@ public class controls_tests : scene_test
 		ParticleRenderer renderer = (ParticleRenderer)bolt.GetComponent( typeof( ParticleRenderer ) );
 		Assert.Equal( 6, renderer.lengthScale );
 		bolt.PrepareBoltMovement();
+		Assert.Equal( -6, bolt.transform.position.x );
 		bolt.StartCoroutine( bolt.StartBoltMovement() );
 		Assert.Equal( -4.5f, bolt.transform.position.x );
 		Run( 7 );
@@ -67,8 +68,9 @@ public class controls_tests : scene_test
 		Assert.Equal( 100, player.health );
 		Frame();
 		Assert.Equal( 90, player.health );
+		Run( 3 );
 		player.gameObject.layer = 9;
-		Run( 6 );
+		Run( 4 );
 		Assert.Equal( 90, player.health );
 		player.gameObject.layer = 8;
 		Frame();

@@ -58,12 +58,25 @@ public class survival_tests : scene_test
 		attack_spline[] attacks = Survival( "wing_#2", "wing_#1", "off" );
 		attacks[ 0 ].transform.position = new Vector3( 0, 0, 20 );
 		attacks[ 1 ].transform.position = new Vector3( 0, 0, 0 );
+		attacks[ 1 ].survival_delay_cnt = 1;
 		attacks[ 2 ].gameObject.active = false;
 		Program.Make( "plain", 0, 0, 0, attacks[ 0 ].transform.parent.gameObject );
 		foreach ( attack_spline attack in attacks )
 			attack.shot_delay = 20;
 		Run( 21 );
 		Assert.Equal( new string[] { "3.3s  attacker of wing_#1", "5.3s  attacker of wing_#2" }, Regex.Matches( m_out.ToString(), @"\S+  attacker of \S+" ).Select( match => match.Value ) );
+	}
+
+	//----------------------------------------------------------------------------
+	[Fact]
+	public void a_group_does_not_chain_to_a_member_still_counted_as_used()
+	{
+		attack_spline[] attacks = Survival( "wing_#1", "wing_#2" );
+		attacks[ 1 ].survival_delay_cnt = 1;
+		foreach ( attack_spline attack in attacks )
+			attack.shot_delay = 20;
+		Run( 40 );
+		Assert.Equal( new string[] { "wing_#1" }, Attackers( @"(\S+)" ) );
 	}
 
 	//----------------------------------------------------------------------------
