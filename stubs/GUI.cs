@@ -46,18 +46,14 @@ namespace UnityEngine
 			normal.background = _other.normal.background;
 		}
 
+		private GUIStyle() {}
+
 		//----------------------------------------------------------------------------
 		public static implicit operator GUIStyle( string _name )
 		{
-			GUIStyle style = new GUIStyle( new Texture2D { name = _name } );
+			GUIStyle style = new GUIStyle { name = _name };
+			style.normal.background = new Texture2D { name = _name };
 			return style;
-		}
-
-		//----------------------------------------------------------------------------
-		private GUIStyle( Texture2D _placeholder )
-		{
-			name = _placeholder.name;
-			normal.background = _placeholder;
 		}
 	}
 
