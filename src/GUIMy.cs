@@ -41,7 +41,7 @@ public class GUIMy : MonoBehaviour
 		// "_focused", so every style used here needs that variant in the skin.
 		if ( HasKeys() && GUI.enabled && m_button_ix == m_focus_ix )
 			style_name += "_focused";
-		GUIStyle gui_style = new GUIStyle( (GUIStyle)style_name );
+		GUIStyle gui_style = new GUIStyle( style_name );
 		if ( globals.s_chinese_version )
 		{
 			_text = TextsLibrary.LocalizeText( _text );
@@ -50,8 +50,7 @@ public class GUIMy : MonoBehaviour
 			if ( _text.Length % 2 != 0 )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float x;
-				offset.x = x=-16;
+				offset.x = -16;
 				gui_style.contentOffset = offset;
 			}
 			// Small styles are nudged 4 pixels down only in landscape, and this runs after the
@@ -59,8 +58,7 @@ public class GUIMy : MonoBehaviour
 			if ( PlatformUtils.IsLandscape() && gui_style.name.IndexOf( "_small" ) != -1 )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float y;
-				offset.y = y=4;
+				offset.y = 4;
 				gui_style.contentOffset = offset;
 			}
 		}
@@ -85,11 +83,9 @@ public class GUIMy : MonoBehaviour
 		if ( globals.s_chinese_version )
 		{
 			Vector2 offset = gui_style.contentOffset;
-			float x;
-			offset.x = x=0;
+			offset.x = 0;
 			gui_style.contentOffset = offset;
-			float y;
-			offset.y = y=0;
+			offset.y = 0;
 			gui_style.contentOffset = offset;
 		}
 		return pressed;
@@ -104,22 +100,20 @@ public class GUIMy : MonoBehaviour
 			if ( _focused )
 				style_name += "_focused";
 		}
-		GUIStyle gui_style = new GUIStyle( (GUIStyle)style_name );
+		GUIStyle gui_style = new GUIStyle( style_name );
 		if ( globals.s_chinese_version )
 		{
 			_text = TextsLibrary.LocalizeText( _text );
 			if ( _text.Length % 2 != 0 )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float x;
-				offset.x = x=-16;
+				offset.x = -16;
 				gui_style.contentOffset = offset;
 			}
 			if ( PlatformUtils.IsLandscape() && gui_style.name.IndexOf( "_small" ) != -1 )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float y;
-				offset.y = y=4;
+				offset.y = 4;
 				gui_style.contentOffset = offset;
 			}
 		}
@@ -127,11 +121,9 @@ public class GUIMy : MonoBehaviour
 		if ( globals.s_chinese_version )
 		{
 			Vector2 offset = gui_style.contentOffset;
-			float x;
-			offset.x = x=0;
+			offset.x = 0;
 			gui_style.contentOffset = offset;
-			float y;
-			offset.y = y=0;
+			offset.y = 0;
 			gui_style.contentOffset = offset;
 		}
 		return pressed;
@@ -151,23 +143,21 @@ public class GUIMy : MonoBehaviour
 			_text = TextsLibrary.LocalizeText( _text );
 		if ( HasKeys() )
 		{
-			GUIStyle texture_source = new GUIStyle( (GUIStyle)(
+			GUIStyle texture_source = new GUIStyle(
 				!globals.s_chinese_version ? "icon_zeus_accept" :
-				_text.Length <= 3 ? "icon_zeus_accept_offset" : "icon_zeus_accept_offset2" ) );
-			GUIStyle gui_style = new GUIStyle( (GUIStyle)style_name );
+				_text.Length <= 3 ? "icon_zeus_accept_offset" : "icon_zeus_accept_offset2" );
+			GUIStyle gui_style = new GUIStyle( style_name );
 			if ( globals.s_chinese_version )
 			{
 				// Accept labels of up to 3 characters shift 16 pixels, longer ones 32, and the
 				// icon style is matched to each case.
-				float x = _text.Length <= 3 ? -16 : -32;
 				Vector2 offset = gui_style.contentOffset;
-				offset.x = x;
+				offset.x = _text.Length <= 3 ? -16 : -32;
 				gui_style.contentOffset = offset;
 				if ( PlatformUtils.IsLandscape() && gui_style.name.IndexOf( "_small" ) != -1 )
 				{
 					Vector2 offset2 = gui_style.contentOffset;
-					float y;
-					offset2.y = y=4;
+					offset2.y = 4;
 					gui_style.contentOffset = offset2;
 				}
 			}
@@ -175,11 +165,9 @@ public class GUIMy : MonoBehaviour
 			if ( globals.s_chinese_version )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float x;
-				offset.x = x=0;
+				offset.x = 0;
 				gui_style.contentOffset = offset;
-				float y;
-				offset.y = y=0;
+				offset.y = 0;
 				gui_style.contentOffset = offset;
 			}
 			// The accept key fires for this button whenever the GUI is enabled, with no focus
@@ -206,37 +194,33 @@ public class GUIMy : MonoBehaviour
 		bool pressed = false;
 		if ( globals.s_sony_xperia )
 		{
-			GUIStyle gui_style = new GUIStyle( (GUIStyle)style_name );
+			GUIStyle gui_style = new GUIStyle( style_name );
 			if ( globals.s_chinese_version )
 			{
-				float x;
 				Vector2 offset = gui_style.contentOffset;
-				offset.x = x=-14;
+				offset.x = -14;
 				gui_style.contentOffset = offset;
 				if ( PlatformUtils.IsLandscape() && gui_style.name.IndexOf( "_small" ) != -1 )
 				{
 					Vector2 offset2 = gui_style.contentOffset;
-					float y;
-					offset2.y = y=4;
+					offset2.y = 4;
 					gui_style.contentOffset = offset2;
 				}
 			}
-			GUIStyle texture_source = new GUIStyle( (GUIStyle)(
-				!globals.s_chinese_version ? "icon_zeus_cancel" : "icon_zeus_cancel_offset" ) );
+			GUIStyle texture_source = new GUIStyle(
+				!globals.s_chinese_version ? "icon_zeus_cancel" : "icon_zeus_cancel_offset" );
 			pressed = GUI.Button( _rect, new GUIContent( _text, texture_source.normal.background ), gui_style );
 			if ( globals.s_chinese_version )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float x;
-				offset.x = x=0;
+				offset.x = 0;
 				gui_style.contentOffset = offset;
-				float y;
-				offset.y = y=0;
+				offset.y = 0;
 				gui_style.contentOffset = offset;
 			}
 		}
 		else
-			pressed = GUI.Button( _rect, _text, new GUIStyle( (GUIStyle)style_name ) );
+			pressed = GUI.Button( _rect, _text, new GUIStyle( style_name ) );
 		// Cancel reads Escape or gamepad button 3 even without key support, so Escape works on
 		// every platform.
 		if ( !pressed && GUI.enabled )
@@ -369,7 +353,7 @@ public class GUIMy : MonoBehaviour
 	//----------------------------------------------------------------------------
 	public static  bool ButtonStatic( Rect _rect,  string _text,  string style_name )
 	{
-		GUIStyle gui_style = new GUIStyle( (GUIStyle)style_name );
+		GUIStyle gui_style = new GUIStyle( style_name );
 		bool pressed;
 		if ( globals.s_chinese_version )
 		{
@@ -378,15 +362,13 @@ public class GUIMy : MonoBehaviour
 			if ( _text.Length % 2 != 0 )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float x;
-				offset.x = x=-16;
+				offset.x = -16;
 				gui_style.contentOffset = offset;
 			}
 			if ( PlatformUtils.IsLandscape() && gui_style.name.IndexOf( "_small" ) != -1 )
 			{
 				Vector2 offset = gui_style.contentOffset;
-				float y;
-				offset.y = y=4;
+				offset.y = 4;
 				gui_style.contentOffset = offset;
 			}
 		}
@@ -395,8 +377,7 @@ public class GUIMy : MonoBehaviour
 		if ( globals.s_chinese_version )
 		{
 			Vector2 offset = gui_style.contentOffset;
-			float y;
-			offset.y = y=0;
+			offset.y = 0;
 			gui_style.contentOffset = offset;
 		}
 		return pressed;
