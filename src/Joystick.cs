@@ -72,16 +72,12 @@ public class Joystick_2 : MonoBehaviour
 		guiCenter.y = defaultRect.y + guiTouchOffset.y;
 		
 		
-		float x;
 		Rect outline_rect = gui_texture_outline.pixelInset;
 		// Centers the outline on the knob's resting center.
-		x = guiCenter.x - gui_texture_outline.pixelInset.width * 0.5f;
-		outline_rect.x = x;
+		outline_rect.x = guiCenter.x - gui_texture_outline.pixelInset.width * 0.5f;
 		gui_texture_outline.pixelInset = outline_rect;
-		float y;
 		outline_rect = gui_texture_outline.pixelInset;
-		y = guiCenter.y - gui_texture_outline.pixelInset.height * 0.5f;
-		outline_rect.y = y;
+		outline_rect.y = guiCenter.y - gui_texture_outline.pixelInset.height * 0.5f;
 		gui_texture_outline.pixelInset = outline_rect;
     }
 
@@ -89,14 +85,10 @@ public class Joystick_2 : MonoBehaviour
     public virtual void SetPositionFromTouch(Vector2 _touch_pos)
     {
 		Rect rect = gui_texture.pixelInset;
-		float x;
-		x = _touch_pos.x - guiTouchOffset.x;
-		rect.x = x;
+		rect.x = _touch_pos.x - guiTouchOffset.x;
 		gui_texture.pixelInset = rect;
-		float y;
 		rect = gui_texture.pixelInset;
-        y = _touch_pos.y - guiTouchOffset.y;
-		rect.y = y;
+		rect.y = _touch_pos.y - guiTouchOffset.y;
 		gui_texture.pixelInset = rect;
 
         CalcBoundaries();
@@ -143,17 +135,12 @@ public class Joystick_2 : MonoBehaviour
 					tp = guiCenter - guiTouchOffset + offset * joy_radius;
 				}
 
-				float x;
-				Rect _rect;
-				x = tp.x;
-				_rect = gui_texture.pixelInset;
-				_rect.x = x;
-				gui_texture.pixelInset = _rect;
-				float y;
-				_rect = gui_texture.pixelInset;
-				y = tp.y;
-				_rect.y = y;
-				gui_texture.pixelInset = _rect;
+				Rect rect = gui_texture.pixelInset;
+				rect.x = tp.x;
+				gui_texture.pixelInset = rect;
+				rect = gui_texture.pixelInset;
+				rect.y = tp.y;
+				gui_texture.pixelInset = rect;
 			}
 			else
 				ResetInternal();
