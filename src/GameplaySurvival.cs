@@ -23,11 +23,11 @@ public class SurvivalAttackInfo
 [System.Serializable]
 public class SurvivalAttackNameComparer : IComparer
 {
-	public virtual int Compare( object trA, object trB )
+	public virtual int Compare( object infoA, object infoB )
 	{
 		// Sorting by name keeps "_#N" group members next to each other, in order, for the group
 		// logic in Start().
-		return ((trA as SurvivalAttackInfo).attack_template).gameObject.name.CompareTo( ((trB as SurvivalAttackInfo).attack_template).gameObject.name );
+		return (infoA as SurvivalAttackInfo).attack_template.gameObject.name.CompareTo( (infoB as SurvivalAttackInfo).attack_template.gameObject.name );
 	}
 }
 
